@@ -1,0 +1,16 @@
+using SFML.Audio;
+using SFML.Graphics;
+using SFML.System;
+
+namespace PELVENOR
+{
+    /// <summary>
+    /// Separate tracks are used for the start screen, the levels and the end boss.
+    /// </summary>
+    public enum MusicEnum
+    {
+        BackgroundMusic,
+        EndBoss,
+        StartscreenMusic
+    }
+}
