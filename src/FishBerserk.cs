@@ -58,7 +58,7 @@ namespace PELVENOR
             frameCountPerAnimation[(int)AnimationTypeFishBerserk.DownRight] = 6;
 
             // damage
-            frameCountPerAnimation[(int)AnimationTypeFishBerserk.DamageRight] = 5;
+            frameCountPerAnimation[(int)AnimationTypeFishBerserk.GetDamageRight] = 5;
 
             // idle
             frameCountPerAnimation[(int)AnimationTypeFishBerserk.IdleLeft] = 4;
@@ -76,7 +76,7 @@ namespace PELVENOR
             frameCountPerAnimation[(int)AnimationTypeFishBerserk.DownLeft] = 6;
 
             // damage
-            frameCountPerAnimation[(int)AnimationTypeFishBerserk.DamageLeft] = 5;
+            frameCountPerAnimation[(int)AnimationTypeFishBerserk.GetDamageLeft] = 5;
             SoundBuffer swing = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
             Swing.SoundBuffer = swing;
             sprite = new Sprite(AssetManager.Instance.Textures[TextureEnum.FishBerserk]);

@@ -5,6 +5,8 @@ using SFML.Graphics ;
 using SFML.System   ;
 using SFML.Window   ;
 
+namespace PELVENOR;
+
 class Game {
 
 	public RenderWindow window;

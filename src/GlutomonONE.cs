@@ -46,7 +46,7 @@ namespace PELVENOR
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DownRight] = 8;
 
             // standup
-            frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.StandUpRight] = 4;
+            frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.AttackRight] = 4;
 
             // damage
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DamageRight] = 4;
@@ -61,7 +61,7 @@ namespace PELVENOR
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DownLeft] = 8;
 
             // standup
-            frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.StandUpLeft] = 4;
+            frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.AttackLeft] = 4;
 
             // damage
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DamageLeft] = 4;

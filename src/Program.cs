@@ -1,0 +1,7 @@
+namespace PELVENOR;
+
+class Program {
+	static void Main() {
+		new Game().Run();
+	}
+}
