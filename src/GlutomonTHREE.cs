@@ -96,7 +96,7 @@ internal class GlutomonTHREE : Enemy
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DownLeft] = 6;
 
         // standup
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandUpLeft] = 4;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandupLeft] = 4;
 
         // damage
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DamageLeft] = 6;
