@@ -172,48 +172,9 @@ namespace PELVENOR
                 player.getDamage(deltaTime, attackdamage);
         }
 
-        /// <summary>
-        /// The base rules, except that one jump costs one life: the hit plays the Damage row and the
-        /// boss gets up, instead of losing life on every frame the jump box overlaps.
-        /// </summary>
-        protected override void GetDamage(float deltaTime)
-        {
-            if (currentState != State.Down && player.dashRect.Intersects(body) && player.currentState == State.Dash)
-            {
-                CheckDownAnimation();
-                currentState = State.Down;
-                timer += deltaTime;
-            }
-
-            if (currentState == State.Down && player.jumpRect.Intersects(down) && player.jumpHitBoxActive)
-            {
-                life--;
-                // Exactly zero ends this stage; Spawner.UpdateGlutomon then puts GlutomonTHREE here.
-                if (life == 0)
-                {
-                    alive = false;
-                }
-                else
-                {
-                    if (currentAnimation == AnimationTypeGutomonStateTwo.DownRight)
-                    {
-                        currentAnimation = AnimationTypeGutomonStateTwo.DamageRight;
-                    }
-                    else
-                    {
-                        currentAnimation = AnimationTypeGutomonStateTwo.DamageLeft;
-                    }
-                    currentState = State.Damage;
-                    lastDownFrame = false;
-                    timer = 0f;
-                    RestartAnimation();
-                }
-            }
-        }
-
         protected override void CheckState(float deltaTime)
         {
-            if (currentState == State.StandUp || currentState == State.Attack || currentState == State.Damage)
+            if (currentState == State.StandUp || currentState == State.Attack)
             {
                 if (AnimationFinished)
                 {

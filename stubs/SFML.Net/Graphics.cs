@@ -91,6 +91,7 @@ public unsafe class RenderWindow
     public void Display() => sfRenderWindow_display(ptr);
     public void Draw(Drawable drawable) => drawable.DrawOn(ptr);
     public Vector2f MapPixelToCoords(Vector2i point) => sfRenderWindow_mapPixelToCoords(ptr, point, sfRenderWindow_getView(ptr));
+    public Image Capture() => new(sfRenderWindow_capture(ptr));
 
     public void Draw(Vertex[] vertices, uint start, uint count, PrimitiveType type)
     {
@@ -132,8 +133,19 @@ public unsafe class RenderWindow
     [DllImport(G)] static extern void sfRenderWindow_clear(nint w, Color c);
     [DllImport(G)] static extern void sfRenderWindow_display(nint w);
     [DllImport(G)] static extern int sfRenderWindow_pollEvent(nint w, out NativeEvent e);
+    [DllImport(G)] static extern nint sfRenderWindow_capture(nint w);
     [DllImport(G)] static extern Vector2f sfRenderWindow_mapPixelToCoords(nint w, Vector2i p, nint view);
     [DllImport(G)] static extern void sfRenderWindow_drawPrimitives(nint w, Vertex* v, nuint count, PrimitiveType t, nint states);
+}
+
+public class Image
+{
+    readonly nint ptr;
+    internal Image(nint ptr) { this.ptr = ptr; }
+    ~Image() => sfImage_destroy(ptr);
+    public Color GetPixel(uint x, uint y) => sfImage_getPixel(ptr, x, y);
+    [DllImport(G)] static extern void sfImage_destroy(nint i);
+    [DllImport(G)] static extern Color sfImage_getPixel(nint i, uint x, uint y);
 }
 
 public class Texture
