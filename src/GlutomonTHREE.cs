@@ -57,11 +57,14 @@ internal class GlutomonTHREE : Enemy
         // idle
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.IdleRight] = 6;
 
+        // run
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.RunRight] = 6;
+
         // attack1
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.AttackRight] = 5;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.AttackRight] = 6;
 
         // suckBegin
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckRight1] = 4;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckRight1] = 5;
 
         //suckMid
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckRight2] = 5;
@@ -73,7 +76,7 @@ internal class GlutomonTHREE : Enemy
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DownRight] = 6;
 
         // standup
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandUpRight] = 4;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandUpRight] = 6;
 
         // damage
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DamageRight] = 6;
@@ -81,11 +84,14 @@ internal class GlutomonTHREE : Enemy
         // idle
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.IdleLeft] = 6;
 
+        // run
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.RunLeft] = 6;
+
         // attack1
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.AttackLeft] = 5;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.AttackLeft] = 6;
 
         // suckBegin
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckLeft1] = 4;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckLeft1] = 5;
 
         //suckMid
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.SuckLeft2] = 5;
@@ -96,7 +102,7 @@ internal class GlutomonTHREE : Enemy
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DownLeft] = 6;
 
         // standup
-        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandupLeft] = 4;
+        frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.StandupLeft] = 6;
 
         // damage
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DamageLeft] = 6;

@@ -22,8 +22,6 @@ public class Sound
 {
     readonly nint ptr = sfSound_create();
     SoundBuffer buffer;
-    public Sound() { }
-    public Sound(SoundBuffer buffer) { SoundBuffer = buffer; }
     ~Sound() { sfSound_destroy(ptr); }
     public SoundBuffer SoundBuffer
     {
@@ -31,9 +29,6 @@ public class Sound
         set { buffer = value; sfSound_setBuffer(ptr, value?.Ptr ?? 0); }
     }
     public void Play() => sfSound_play(ptr);
-    public void Stop() => sfSound_stop(ptr);
-    public float Volume { get => sfSound_getVolume(ptr); set => sfSound_setVolume(ptr, value); }
-    public SoundStatus Status => sfSound_getStatus(ptr);
 }
 
 public class Music
@@ -59,10 +54,6 @@ file static class Native
     [DllImport(A)] public static extern void sfSound_destroy(nint s);
     [DllImport(A)] public static extern void sfSound_setBuffer(nint s, nint b);
     [DllImport(A)] public static extern void sfSound_play(nint s);
-    [DllImport(A)] public static extern void sfSound_stop(nint s);
-    [DllImport(A)] public static extern float sfSound_getVolume(nint s);
-    [DllImport(A)] public static extern void sfSound_setVolume(nint s, float v);
-    [DllImport(A)] public static extern SoundStatus sfSound_getStatus(nint s);
     [DllImport(A)] public static extern nint sfMusic_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string file);
     [DllImport(A)] public static extern void sfMusic_play(nint m);
     [DllImport(A)] public static extern void sfMusic_stop(nint m);

@@ -17,7 +17,7 @@ public struct Color
     public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
     public Color(byte r, byte g, byte b, byte a) { R = r; G = g; B = b; A = a; }
     public static readonly Color Black = new(0, 0, 0), White = new(255, 255, 255), Red = new(255, 0, 0),
-        Green = new(0, 255, 0), Blue = new(0, 0, 255), Yellow = new(255, 255, 0), Transparent = new(0, 0, 0, 0);
+        Green = new(0, 255, 0);
 }
 
 public struct FloatRect
@@ -72,7 +72,7 @@ public unsafe class RenderWindow
     readonly nint ptr;
     public event EventHandler Closed;
     public event EventHandler<KeyEventArgs> KeyPressed, KeyReleased;
-    public event EventHandler<MouseButtonEventArgs> MouseButtonPressed, MouseButtonReleased;
+    public event EventHandler<MouseButtonEventArgs> MouseButtonPressed;
 
     public RenderWindow(VideoMode mode, string title)
     {
@@ -85,8 +85,6 @@ public unsafe class RenderWindow
     public void Close() => sfRenderWindow_close(ptr);
     public void SetView(View view) => sfRenderWindow_setView(ptr, view.Ptr);
     public View GetView() => new(sfView_copy(sfRenderWindow_getView(ptr)));
-    public View DefaultView => new(sfView_copy(sfRenderWindow_getDefaultView(ptr)));
-    public void SetFramerateLimit(uint limit) => sfRenderWindow_setFramerateLimit(ptr, limit);
     public void Clear(Color color) => sfRenderWindow_clear(ptr, color);
     public void Display() => sfRenderWindow_display(ptr);
     public void Draw(Drawable drawable) => drawable.DrawOn(ptr);
@@ -109,13 +107,11 @@ public unsafe class RenderWindow
                 case NativeEvent.Closed: Closed?.Invoke(this, EventArgs.Empty); break;
                 case NativeEvent.KeyPressed:
                 case NativeEvent.KeyReleased:
-                    var k = new KeyEventArgs((Keyboard.Key)e.A) { Alt = e.B != 0, Control = e.C != 0, Shift = e.D != 0 };
+                    var k = new KeyEventArgs((Keyboard.Key)e.A);
                     (e.Type == NativeEvent.KeyPressed ? KeyPressed : KeyReleased)?.Invoke(this, k);
                     break;
                 case NativeEvent.MouseButtonPressed:
-                case NativeEvent.MouseButtonReleased:
-                    var m = new MouseButtonEventArgs((Mouse.Button)e.A, e.B, e.C);
-                    (e.Type == NativeEvent.MouseButtonPressed ? MouseButtonPressed : MouseButtonReleased)?.Invoke(this, m);
+                    MouseButtonPressed?.Invoke(this, new MouseButtonEventArgs((Mouse.Button)e.A, e.B, e.C));
                     break;
             }
         }
@@ -127,9 +123,7 @@ public unsafe class RenderWindow
     [DllImport(G)] static extern void sfRenderWindow_close(nint w);
     [DllImport(G)] static extern void sfRenderWindow_setView(nint w, nint v);
     [DllImport(G)] static extern nint sfRenderWindow_getView(nint w);
-    [DllImport(G)] static extern nint sfRenderWindow_getDefaultView(nint w);
     [DllImport(G)] static extern nint sfView_copy(nint v);
-    [DllImport(G)] static extern void sfRenderWindow_setFramerateLimit(nint w, uint limit);
     [DllImport(G)] static extern void sfRenderWindow_clear(nint w, Color c);
     [DllImport(G)] static extern void sfRenderWindow_display(nint w);
     [DllImport(G)] static extern int sfRenderWindow_pollEvent(nint w, out NativeEvent e);
@@ -176,15 +170,13 @@ public class Sprite : Drawable
 {
     readonly nint ptr = sfSprite_create();
     Texture texture; // keeps the texture alive while the sprite uses it
-    public Sprite() { }
     public Sprite(Texture texture) { this.texture = texture; sfSprite_setTexture(ptr, texture.Ptr, 1); }
     ~Sprite() { sfSprite_destroy(ptr); }
     internal override void DrawOn(nint w) => sfRenderWindow_drawSprite(w, ptr, 0);
-    public Texture Texture { get => texture; set { texture = value; sfSprite_setTexture(ptr, value?.Ptr ?? 0, 0); } }
+    public Texture Texture => texture;
     public Vector2f Position { get => sfSprite_getPosition(ptr); set => sfSprite_setPosition(ptr, value); }
     public Vector2f Scale { get => sfSprite_getScale(ptr); set => sfSprite_setScale(ptr, value); }
     public Vector2f Origin { get => sfSprite_getOrigin(ptr); set => sfSprite_setOrigin(ptr, value); }
-    public float Rotation { get => sfSprite_getRotation(ptr); set => sfSprite_setRotation(ptr, value); }
     public IntRect TextureRect { get => sfSprite_getTextureRect(ptr); set => sfSprite_setTextureRect(ptr, value); }
     public Color Color { get => sfSprite_getColor(ptr); set => sfSprite_setColor(ptr, value); }
     public FloatRect GetGlobalBounds() => sfSprite_getGlobalBounds(ptr);
@@ -199,8 +191,6 @@ public class Sprite : Drawable
     [DllImport(G)] static extern void sfSprite_setScale(nint s, Vector2f v);
     [DllImport(G)] static extern Vector2f sfSprite_getOrigin(nint s);
     [DllImport(G)] static extern void sfSprite_setOrigin(nint s, Vector2f v);
-    [DllImport(G)] static extern float sfSprite_getRotation(nint s);
-    [DllImport(G)] static extern void sfSprite_setRotation(nint s, float a);
     [DllImport(G)] static extern IntRect sfSprite_getTextureRect(nint s);
     [DllImport(G)] static extern void sfSprite_setTextureRect(nint s, IntRect r);
     [DllImport(G)] static extern Color sfSprite_getColor(nint s);
@@ -217,11 +207,7 @@ public class RectangleShape : Drawable
     internal override void DrawOn(nint w) => sfRenderWindow_drawRectangleShape(w, ptr, 0);
     public Vector2f Size { get => sfRectangleShape_getSize(ptr); set => sfRectangleShape_setSize(ptr, value); }
     public Vector2f Position { get => sfRectangleShape_getPosition(ptr); set => sfRectangleShape_setPosition(ptr, value); }
-    public Vector2f Origin { get => sfRectangleShape_getOrigin(ptr); set => sfRectangleShape_setOrigin(ptr, value); }
     public Color FillColor { get => sfRectangleShape_getFillColor(ptr); set => sfRectangleShape_setFillColor(ptr, value); }
-    public Color OutlineColor { get => sfRectangleShape_getOutlineColor(ptr); set => sfRectangleShape_setOutlineColor(ptr, value); }
-    public float OutlineThickness { get => sfRectangleShape_getOutlineThickness(ptr); set => sfRectangleShape_setOutlineThickness(ptr, value); }
-    public FloatRect GetGlobalBounds() => sfRectangleShape_getGlobalBounds(ptr);
     [DllImport(G)] static extern nint sfRectangleShape_create();
     [DllImport(G)] static extern void sfRectangleShape_destroy(nint r);
     [DllImport(G)] static extern void sfRenderWindow_drawRectangleShape(nint w, nint r, nint states);
@@ -229,15 +215,8 @@ public class RectangleShape : Drawable
     [DllImport(G)] static extern void sfRectangleShape_setSize(nint r, Vector2f v);
     [DllImport(G)] static extern Vector2f sfRectangleShape_getPosition(nint r);
     [DllImport(G)] static extern void sfRectangleShape_setPosition(nint r, Vector2f v);
-    [DllImport(G)] static extern Vector2f sfRectangleShape_getOrigin(nint r);
-    [DllImport(G)] static extern void sfRectangleShape_setOrigin(nint r, Vector2f v);
     [DllImport(G)] static extern Color sfRectangleShape_getFillColor(nint r);
     [DllImport(G)] static extern void sfRectangleShape_setFillColor(nint r, Color c);
-    [DllImport(G)] static extern Color sfRectangleShape_getOutlineColor(nint r);
-    [DllImport(G)] static extern void sfRectangleShape_setOutlineColor(nint r, Color c);
-    [DllImport(G)] static extern float sfRectangleShape_getOutlineThickness(nint r);
-    [DllImport(G)] static extern void sfRectangleShape_setOutlineThickness(nint r, float t);
-    [DllImport(G)] static extern FloatRect sfRectangleShape_getGlobalBounds(nint r);
 }
 
 public unsafe class Text : Drawable
@@ -248,7 +227,7 @@ public unsafe class Text : Drawable
     {
         this.font = font;
         sfText_setFont(ptr, font.Ptr);
-        CharacterSize = characterSize;
+        sfText_setCharacterSize(ptr, characterSize);
         DisplayedString = str;
     }
     ~Text() { sfText_destroy(ptr); }
@@ -256,32 +235,18 @@ public unsafe class Text : Drawable
     // Exchanged with CSFML as zero-terminated UTF-32.
     public string DisplayedString
     {
-        get { uint* s = sfText_getUnicodeString(ptr); int n = 0; while (s[n] != 0) n++; return new string((sbyte*)s, 0, n * 4, Encoding.UTF32); }
         set { fixed (byte* p = Encoding.UTF32.GetBytes((value ?? "") + "\0")) sfText_setUnicodeString(ptr, (uint*)p); }
     }
     public Vector2f Position { get => sfText_getPosition(ptr); set => sfText_setPosition(ptr, value); }
-    public Vector2f Scale { get => sfText_getScale(ptr); set => sfText_setScale(ptr, value); }
-    public Vector2f Origin { get => sfText_getOrigin(ptr); set => sfText_setOrigin(ptr, value); }
     public Color FillColor { get => sfText_getFillColor(ptr); set => sfText_setFillColor(ptr, value); }
-    public uint CharacterSize { get => sfText_getCharacterSize(ptr); set => sfText_setCharacterSize(ptr, value); }
-    public FloatRect GetGlobalBounds() => sfText_getGlobalBounds(ptr);
-    public FloatRect GetLocalBounds() => sfText_getLocalBounds(ptr);
     [DllImport(G)] static extern nint sfText_create();
     [DllImport(G)] static extern void sfText_destroy(nint t);
     [DllImport(G)] static extern void sfRenderWindow_drawText(nint w, nint t, nint states);
     [DllImport(G)] static extern void sfText_setFont(nint t, nint f);
-    [DllImport(G)] static extern uint* sfText_getUnicodeString(nint t);
     [DllImport(G)] static extern void sfText_setUnicodeString(nint t, uint* s);
     [DllImport(G)] static extern Vector2f sfText_getPosition(nint t);
     [DllImport(G)] static extern void sfText_setPosition(nint t, Vector2f v);
-    [DllImport(G)] static extern Vector2f sfText_getScale(nint t);
-    [DllImport(G)] static extern void sfText_setScale(nint t, Vector2f v);
-    [DllImport(G)] static extern Vector2f sfText_getOrigin(nint t);
-    [DllImport(G)] static extern void sfText_setOrigin(nint t, Vector2f v);
     [DllImport(G)] static extern Color sfText_getFillColor(nint t);
     [DllImport(G)] static extern void sfText_setFillColor(nint t, Color c);
-    [DllImport(G)] static extern uint sfText_getCharacterSize(nint t);
     [DllImport(G)] static extern void sfText_setCharacterSize(nint t, uint s);
-    [DllImport(G)] static extern FloatRect sfText_getGlobalBounds(nint t);
-    [DllImport(G)] static extern FloatRect sfText_getLocalBounds(nint t);
 }

@@ -51,11 +51,9 @@ public class Clock
     nint ptr = sfClock_create();
     ~Clock() { sfClock_destroy(ptr); }
     public Time Restart() => sfClock_restart(ptr);
-    public Time ElapsedTime => sfClock_getElapsedTime(ptr);
 
     const string Lib = "libcsfml-system.so.2.5";
     [DllImport(Lib)] static extern nint sfClock_create();
     [DllImport(Lib)] static extern void sfClock_destroy(nint c);
     [DllImport(Lib)] static extern Time sfClock_restart(nint c);
-    [DllImport(Lib)] static extern Time sfClock_getElapsedTime(nint c);
 }

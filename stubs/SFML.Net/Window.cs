@@ -26,8 +26,7 @@ public static class Keyboard
         Add, Subtract, Multiply, Divide, Left, Right, Up, Down,
         Numpad0, Numpad1, Numpad2, Numpad3, Numpad4, Numpad5, Numpad6, Numpad7, Numpad8, Numpad9,
         F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, F13, F14, F15, Pause,
-        KeyCount,
-        Dash = Hyphen, BackSpace = Backspace, BackSlash = Backslash, SemiColon = Semicolon, Return = Enter
+        KeyCount
     }
 }
 
@@ -39,7 +38,6 @@ public static class Mouse
 public class KeyEventArgs : EventArgs
 {
     public Keyboard.Key Code;
-    public bool Alt, Control, Shift;
     public KeyEventArgs(Keyboard.Key code) { Code = code; }
 }
 
@@ -56,9 +54,7 @@ internal struct NativeEvent
 {
     [FieldOffset(0)] public int Type;   // sfEventType
     [FieldOffset(4)] public int A;      // key.code / mouseButton.button
-    [FieldOffset(8)] public int B;      // key.alt / mouseButton.x
-    [FieldOffset(12)] public int C;     // key.control / mouseButton.y
-    [FieldOffset(16)] public int D;     // key.shift
-    [FieldOffset(20)] public int E;     // key.system
-    public const int Closed = 0, KeyPressed = 5, KeyReleased = 6, MouseButtonPressed = 9, MouseButtonReleased = 10;
+    [FieldOffset(8)] public int B;      // mouseButton.x
+    [FieldOffset(12)] public int C;     // mouseButton.y
+    public const int Closed = 0, KeyPressed = 5, KeyReleased = 6, MouseButtonPressed = 9;
 }
