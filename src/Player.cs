@@ -138,11 +138,12 @@ namespace PELVENOR
         }
 
         /// <summary>
-        /// Takes life unless the player was hit a moment ago; at no life it starts dying.
+        /// Takes life unless the player was hit a moment ago or is dashing, which enemies do not
+        /// swing at either; at no life it starts dying.
         /// </summary>
         public void getDamage(float deltaTime, int damage)
         {
-            if (invulnerableTimer > 0 || currentState == State.Death)
+            if (invulnerableTimer > 0 || currentState == State.Dash || currentState == State.Death)
                 return;
 
             life -= damage;

@@ -43,6 +43,13 @@ namespace PELVENOR.Tests
         public void AHitTakesLifeOnceUntilTheShortGuardEndsAndNoLifeIsDeath()
         {
             Player player = TestGame.NewLevel(1).player;
+            // A dash is not hurt, as enemies do not swing at it.
+            TestGame.Tap(Keyboard.Key.LShift);
+            TestGame.Run(player, null, TestGame.Frame);
+            player.getDamage(TestGame.Frame, 1);
+            Assert.Equal(5, player.life);
+
+            TestGame.Run(player, null, 0.3f);
             player.getDamage(TestGame.Frame, 1);
             player.getDamage(TestGame.Frame, 1);
             Assert.Equal(4, player.life);
