@@ -34,7 +34,7 @@ namespace PELVENOR
             // Origins sit in the middle, so the view centred on the picture's position shows it
             // whole and the buttons stand below its centre.
             StartPicture = CreateSprite(TextureEnum.StartScreen, new Vector2f(960, 540));
-            PlayButton = CreateSprite(TextureEnum.PlayButton, StartPicture.Position + new Vector2f(0, 0));
+            PlayButton = CreateSprite(TextureEnum.PlayButton, StartPicture.Position);
             CreditButton = CreateSprite(TextureEnum.CreditButton, StartPicture.Position + new Vector2f(0, 160));
             ExitButton = CreateSprite(TextureEnum.ExitButton, StartPicture.Position + new Vector2f(0, 320));
             buttonClick.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.ButtonClick];
