@@ -21,7 +21,6 @@ public struct Vector2f
     public static Vector2f operator *(float s, Vector2f a) => new(a.X * s, a.Y * s);
     public static Vector2f operator /(Vector2f a, float s) => new(a.X / s, a.Y / s);
     public static explicit operator Vector2f(Vector2u v) => new(v.X, v.Y);
-    public override string ToString() => $"[Vector2f] X({X}) Y({Y})";
 }
 
 [StructLayout(LayoutKind.Sequential)]
