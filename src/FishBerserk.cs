@@ -211,6 +211,7 @@ namespace PELVENOR
                     currentAnimation = AnimationTypeFishBerserk.HookLeft;
                 }
                 animationFrame = 0;
+                animationTime = 0f;
                 currentState = State.Hook;
             }
 
@@ -220,6 +221,7 @@ namespace PELVENOR
             {
                 currentState = State.DragTooPlayer;
                 animationFrame = 0;
+                animationTime = 0f;
             }
             else if (animationFrame == 8 && currentState == State.Hook)
             {
@@ -244,6 +246,7 @@ namespace PELVENOR
                         currentAnimation = AnimationTypeFishBerserk.AttackLeft;
                     }
                     animationFrame = 0;
+                    animationTime = 0f;
                 }
             }
             // Damage is dealt only on frame 3 of the attack.
@@ -263,6 +266,7 @@ namespace PELVENOR
                 {
                     timerAttack = 0f;
                     animationFrame = 0;
+                    animationTime = 0f;
                     currentState = State.Attack2;
                     makeSpin = true;
 

@@ -225,6 +225,7 @@ internal class GlutomonTHREE : Enemy
             }
             currentState = State.Attack;
             animationFrame = 0;
+            animationTime = 0f;
         }
 
         // playedSound makes the swing play once per attack, reset after frame 4.

@@ -58,9 +58,8 @@ namespace PELVENOR
         // Initialisierung der Gegner (Aufruf des Konstruktors).
         public override void Initialize()
         {
-            // The initial wave uses EnemiesAtRespawn; EnemiesAtStart is stored but not read in
-            // this class.
-            for (int i = 0; i < EnemiesAtRespawn; i++)
+            // The initial wave uses EnemiesAtStart; later waves use EnemiesAtRespawn.
+            for (int i = 0; i < EnemiesAtStart; i++)
             {
                 float x = random.Next(EnemySpawnMin, EnemySpawnMax);
                 float y = random.Next(EnemySpawnMin, EnemySpawnMax);
@@ -127,9 +126,9 @@ namespace PELVENOR
                         // Zufällige Generierung der Droprate
                         int rand = random.Next(100);
 
-                        // With Next(100) giving 0 to 99 and a "<=" test, DropChance 0 still drops
-                        // 1 time in 100, and 99 or more always drops.
-                        if (rand <= enemies[i].DropChance)
+                        // With Next(100) giving 0 to 99 and a "<" test, DropChance is the drop
+                        // percentage: 0 never drops, 100 always does.
+                        if (rand < enemies[i].DropChance)
                         {
                             Item item = new Item(enemies[i].sprite.Position, player, ItemType.Carrot);
                             item.Initialize();

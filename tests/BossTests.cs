@@ -65,6 +65,22 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
+        public void GlutomonThreeSwingStartsAtItsFirstFrameAndLands()
+        {
+            Level level = TestGame.NewLevel(3, 650, 480);
+            Spawner spawner = Glutomon(level, 3);
+            Enemy boss = spawner.enemies[0];
+            for (int i = 0; i < 180 && (boss.currentState != State.Normal || boss.animationFrame != 4); i++)
+            {
+                level.player.sprite.Position = boss.sprite.Position + new Vector2f(200, 0);   // out of its reach
+                TestGame.Run(level.player, spawner, TestGame.Frame);
+            }
+            level.player.sprite.Position = boss.sprite.Position + new Vector2f(20, 0);
+            TestGame.Run(level.player, spawner, 0.7f);
+            Assert.Equal(5 - boss.attackdamage, level.player.life);
+        }
+
+        [Fact]
         public void GlutomonThreeFallsOnlyAtTheThirdDash()
         {
             Level level = TestGame.NewLevel(3, 650, 480);

@@ -54,6 +54,30 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
+        public void FishBerserkHookConnectsOnItsFourthFrameThenDragsAndItsSwingLands()
+        {
+            Level level = TestGame.NewLevel(1, 700, 470);
+            Spawner spawner = TestGame.Spawn(level, EnemyType.FishBerserk, 360, 470);
+            Player player = level.player;
+            Enemy fish = spawner.enemies[0];
+            TestGame.Run(player, spawner, 0.5f);   // its animation clock runs on in Normal
+
+            player.sprite.Position = fish.sprite.Position + new Vector2f(50, 0);
+            float hooking = 0;
+            for (int i = 0; i < 120 && fish.currentState != State.DragTooPlayer; i++)
+            {
+                TestGame.Run(player, spawner, TestGame.Frame);
+                hooking += fish.currentState == State.Hook ? TestGame.Frame : 0;
+            }
+            Assert.InRange(hooking, 0.75f, 0.85f);   // frames 0 to 3 at 5 frames a second
+
+            for (int i = 0; i < 180 && player.life == 5; i++)
+                TestGame.Run(player, spawner, TestGame.Frame);
+            Assert.Equal(State.Attack, fish.currentState);
+            Assert.Equal(5 - fish.attackdamage, player.life);
+        }
+
+        [Fact]
         public void FishBerserkHooksAndSpinsAfterThreeSecondsInNormal()
         {
             Level level = TestGame.NewLevel(1, 410, 470);
@@ -82,6 +106,14 @@ namespace PELVENOR.Tests
                 TestGame.Run(player, spawner, TestGame.Frame);
             }
             Assert.Equal(3, player.life);
+
+            float spinning = 0;
+            for (int i = 0; i < 240 && fish.currentState == State.Attack2; i++)
+            {
+                TestGame.Run(player, spawner, TestGame.Frame);
+                spinning += TestGame.Frame;
+            }
+            Assert.InRange(spinning, 1.9f, 2.1f);   // the whole spin is 2.8 s, a hit lands at 0.8 s
         }
     }
 }

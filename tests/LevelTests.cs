@@ -30,6 +30,19 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
+        public void SpawnerStartsWithItsStartCountAndRespawnsItsRespawnCount()
+        {
+            Level level = TestGame.NewLevel(1);
+            Spawner spawner = new Spawner(level.levelEditor, level.GameObjectsList, level.ItemList, level.player, EnemyType.RatEnemy, 3, 1);
+            spawner.Initialize();
+            Assert.Equal(3, spawner.enemies.Count);
+
+            spawner.intervallBetWeenSpawn = spawner.spawnTime + 1;
+            spawner.Update(TestGame.Frame);
+            Assert.Equal(4, spawner.enemies.Count);
+        }
+
+        [Fact]
         public void TouchedItemIsCollectedAndDisappears()
         {
             Level level = TestGame.NewLevel(1);
