@@ -65,7 +65,7 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
-        public void GlutomonThreeSwingStartsAtItsFirstFrameAndLands()
+        public void GlutomonThreeSwingStartsAtItsFirstFrameLandsAndEnds()
         {
             Level level = TestGame.NewLevel(3, 650, 480);
             Spawner spawner = Glutomon(level, 3);
@@ -78,6 +78,29 @@ namespace PELVENOR.Tests
             level.player.sprite.Position = boss.sprite.Position + new Vector2f(20, 0);
             TestGame.Run(level.player, spawner, 0.7f);
             Assert.Equal(5 - boss.attackdamage, level.player.life);
+
+            level.player.sprite.Position = boss.sprite.Position + new Vector2f(200, 0);
+            TestGame.Run(level.player, spawner, 0.3f);
+            Assert.Equal(State.Normal, boss.currentState);   // the swing ends after its sixth frame
+        }
+
+        [Fact]
+        public void GlutomonThreeSuctionRunsItsThreeStagesAndHurtsOnTheSideItFaces()
+        {
+            Level level = TestGame.NewLevel(3);
+            Spawner spawner = Glutomon(level, 3);
+            Enemy boss = spawner.enemies[0];
+            bool sucked = false;
+            for (int i = 0; i < 600 && !(sucked && boss.currentState == State.Normal); i++)
+            {
+                boss.sprite.Position = new Vector2f(300, 300);
+                level.player.sprite.Position = new Vector2f(500, 300);   // out of its reach, on its right
+                TestGame.Run(level.player, spawner, TestGame.Frame);
+                sucked |= boss.currentState == State.Attack2;
+            }
+            Assert.True(sucked);
+            Assert.Equal(State.Normal, boss.currentState);
+            Assert.Equal(4, level.player.life);
         }
 
         [Fact]
