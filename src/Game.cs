@@ -1,5 +1,4 @@
 using System     ;
-using PELVENOR;
 using SFML.Audio ;
 using SFML.Graphics ;
 using SFML.System   ;

@@ -1,6 +1,4 @@
 using SFML.Graphics;
-using static PELVENOR.Game;
-using static PELVENOR.LevelEditor;
 
 
 namespace PELVENOR

@@ -1,7 +1,6 @@
 using SFML.Audio;
 using SFML.Graphics;
 using SFML.System;
-using static PELVENOR.Game;
 
 namespace PELVENOR;
 

@@ -1,7 +1,3 @@
-using SFML.Audio;
-using SFML.Graphics;
-using SFML.System;
-
 namespace PELVENOR
 {
     /// <summary>

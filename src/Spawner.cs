@@ -1,7 +1,5 @@
 using SFML.Graphics;
-using SFML.Window;
 using SFML.System;
-using SFML.Audio;
 
 namespace PELVENOR
 {
