@@ -76,8 +76,7 @@ namespace PELVENOR
 
             // damage
             frameCountPerAnimation[(int)AnimationTypeFishBerserk.GetDamageLeft] = 5;
-            SoundBuffer swing = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
-            Swing.SoundBuffer = swing;
+            Swing.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
             sprite = new Sprite(AssetManager.Instance.Textures[TextureEnum.FishBerserk]);
             // One tile is the texture size divided by the grid, e.g. a 576x896 texture gives 64x64
             // tiles.
@@ -340,10 +339,10 @@ namespace PELVENOR
         {
             // The player is only chased within 700 units; further away the direction stays zero
             // from the last reset.
-            float distance = Utils.Distance(new Vector2f(player.Position.X, player.Position.Y), new Vector2f(Position.X, Position.Y));
+            float distance = Utils.Distance(player.Position, Position);
             if (distance < 700)
             {
-                direction = Utils.Normalize(new Vector2f(player.Position.X - sprite.Position.X, player.Position.Y - sprite.Position.Y));
+                direction = Utils.Normalize(player.Position - sprite.Position);
             }
 
             if (direction.X > 0 && currentState == State.Normal)

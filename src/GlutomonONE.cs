@@ -221,7 +221,7 @@ namespace PELVENOR
 
             // Normalize is given the raw difference; when the player sits exactly on the sprite
             // this vector is zero.
-            direction = Utils.Normalize(new SFML.System.Vector2f(player.Position.X - sprite.Position.X, player.Position.Y - sprite.Position.Y));
+            direction = Utils.Normalize(player.Position - sprite.Position);
 
             if (direction.X < 0 && currentState == State.Normal)
             {

@@ -105,8 +105,7 @@ internal class GlutomonTHREE : Enemy
 
         // damage
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.DamageLeft] = 6;
-        SoundBuffer swing = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
-        Swing.SoundBuffer = swing;
+        Swing.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
 
         // Starts in StandUp so it plays an entrance before acting, and it stays down 2 seconds
         // shorter than the base value.
@@ -358,7 +357,7 @@ internal class GlutomonTHREE : Enemy
 
     protected override void Movement(float deltaTime)
     {
-        direction = Utils.Normalize(new Vector2f(player.Position.X - sprite.Position.X, player.Position.Y - sprite.Position.Y));
+        direction = Utils.Normalize(player.Position - sprite.Position);
 
         if (direction.X > 0 && currentState == State.Normal)
         {

@@ -86,8 +86,7 @@ namespace PELVENOR
             // down
             frameCountPerAnimation[(int)AnimationTypeGutomonStateTwo.DownLeft] = 6;
 
-            SoundBuffer swing = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
-            Swing.SoundBuffer = swing;
+            Swing.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
 
             maxLife = life;
 

@@ -66,8 +66,7 @@ namespace PELVENOR
             frameCountPerAnimation[SheetRow(AnimationTypeEnemy.DownRight)] = 6;
             frameCountPerAnimation[SheetRow(AnimationTypeEnemy.DownLeft)] = 6;
 
-            SoundBuffer swing = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
-            Swing.SoundBuffer = swing;
+            Swing.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.EnemyMeleeAttack];
         }
 
         /// <summary>

@@ -41,8 +41,7 @@ namespace PELVENOR
             frameCountPerAnimation[(int)AnimationTypeMage.SpellRight] = 8;
             frameCountPerAnimation[(int)AnimationTypeMage.SpellLeft] = 8;
 
-            SoundBuffer spell = AssetManager.Instance.SoundBuffer[SoundEnum.Spell];
-            SpellSound.SoundBuffer = spell;
+            SpellSound.SoundBuffer = AssetManager.Instance.SoundBuffer[SoundEnum.Spell];
         }
 
         /// <summary>
