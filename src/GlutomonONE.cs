@@ -1,4 +1,5 @@
 using SFML.Graphics;
+using SFML.System;
 
 
 namespace PELVENOR
@@ -16,11 +17,11 @@ namespace PELVENOR
         private float animationSpeed = 6;
 
         public override float MoveSpeed { get; set; } = 160f;
-        SFML.System.Vector2f bounce = new SFML.System.Vector2f(0, 0);
+        Vector2f bounce = new Vector2f(0, 0);
         private float bounceIntervall = 0.7f;
         private float bounceTimer = 0f;
 
-        internal GlutomonONE(SFML.System.Vector2f spawnPoint, Player player, LevelEditor level)
+        internal GlutomonONE(Vector2f spawnPoint, Player player, LevelEditor level)
             : base(spawnPoint, player, level)
         { }
 
