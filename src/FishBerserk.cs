@@ -38,8 +38,8 @@ namespace PELVENOR
             lastDownAnimationFrame = 4;
             base.Initialize();
 
-            // Indexed by the animation enum, so it needs one slot per row (14).
-            frameCountPerAnimation = new int[14];
+            // Indexed by the animation enum, so it needs one slot per row of the sheet.
+            frameCountPerAnimation = new int[TILING_Y];
 
             // idle
             frameCountPerAnimation[(int)AnimationTypeFishBerserk.IdleRight] = 4;
@@ -81,7 +81,7 @@ namespace PELVENOR
             // One tile is the texture size divided by the grid, e.g. a 576x896 texture gives 64x64
             // tiles.
             sprite.TextureRect = new IntRect(0, 0, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserk].Size.X / TILING_X, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserk].Size.Y / TILING_Y);
-            sprite.Scale = new Vector2f(2f, 2f);
+            sprite.Scale = scale;
             sprite.Position = spawnPoint;
             Position = sprite.Position;
             // Origin sits at two thirds of the tile height, so Position marks a point near the
@@ -151,8 +151,8 @@ namespace PELVENOR
                 if (makeSpin)
                 {
                     sprite = new Sprite(AssetManager.Instance.Textures[TextureEnum.FishBerserkAttack]);
-                    sprite.TextureRect = new IntRect(0, 0, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserkAttack].Size.X, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserkAttack].Size.Y / 15);
-                    sprite.Scale = new Vector2f(2f, 2f);
+                    sprite.TextureRect = new IntRect(0, 0, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserkAttack].Size.X, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserkAttack].Size.Y / A_TILING_Y);
+                    sprite.Scale = scale;
                     sprite.Position = position;
                     sprite.Origin = new Vector2f(sprite.TextureRect.Width / 2, sprite.TextureRect.Height / 1.5f);
 
@@ -282,7 +282,7 @@ namespace PELVENOR
             if (currentState == State.Down)
             {
                 timer += deltaTime;
-                if (animationFrame == 4)
+                if (animationFrame == lastDownAnimationFrame)
                     lastDownFrame = true;
                 // A dead enemy stays down; only a living one recovers and resets the down timer.
                 if (timer > isDown)
@@ -306,7 +306,7 @@ namespace PELVENOR
 
             sprite = new Sprite(AssetManager.Instance.Textures[TextureEnum.FishBerserk]);
             sprite.TextureRect = new IntRect(0, 0, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserk].Size.X / TILING_X, (int)AssetManager.Instance.Textures[TextureEnum.FishBerserk].Size.Y / TILING_Y);
-            sprite.Scale = new Vector2f(2f, 2f);
+            sprite.Scale = scale;
             sprite.Position = position;
             sprite.Origin = new Vector2f(sprite.TextureRect.Width / 2, sprite.TextureRect.Height / 1.5f);
             DrawPosition = new Vector2f(sprite.Position.X, sprite.Position.Y + sprite.TextureRect.Height / 2);

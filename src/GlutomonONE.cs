@@ -33,7 +33,7 @@ namespace PELVENOR
             texture = TextureEnum.GlutomonONE;
             base.Initialize();
 
-            frameCountPerAnimation = new int[10];
+            frameCountPerAnimation = new int[TILING_Y];
 
             // idle
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.IdleRight] = 8;

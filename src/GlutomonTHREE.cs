@@ -51,7 +51,7 @@ internal class GlutomonTHREE : Enemy
         texture = TextureEnum.GlutomonTHREE;
         base.Initialize();
 
-        frameCountPerAnimation = new int[18];
+        frameCountPerAnimation = new int[TILING_Y];
 
         // idle
         frameCountPerAnimation[(int)AnimationTypeGutomonStateThree.IdleRight] = 6;
@@ -253,7 +253,7 @@ internal class GlutomonTHREE : Enemy
         if (currentState == State.Down)
         {
             timer += deltaTime;
-            if (animationFrame == 5)
+            if (animationFrame == lastDownAnimationFrame)
                 lastDownFrame = true;
             if (timer > isDown)
             {

@@ -42,7 +42,7 @@ namespace PELVENOR
             texture = TextureEnum.GlutomonTWO;
             base.Initialize();
 
-            frameCountPerAnimation = new int[14];
+            frameCountPerAnimation = new int[TILING_Y];
 
             // standup
             frameCountPerAnimation[(int)AnimationTypeGutomonStateTwo.StandUpRight] = 5;
