@@ -32,20 +32,26 @@ namespace PELVENOR
         /// Farbe des Umriss.
         public static void DrawRectOutline(Vector2f position, int width, int height, Color color)
         {
-            // The corner names do not match screen positions, but the four segments still close
-            // the rectangle.
-            Vector2f topLeft = new Vector2f(position.X, position.Y + height);
-            Vector2f topRight = new Vector2f(position.X, position.Y);
-            Vector2f bottomRight = new Vector2f(position.X + width, position.Y);
-            Vector2f bottomLeft = new Vector2f(position.X + width, position.Y + height);
+            Vector2f bottomLeft = new Vector2f(position.X, position.Y + height);
+            Vector2f topLeft = new Vector2f(position.X, position.Y);
+            Vector2f topRight = new Vector2f(position.X + width, position.Y);
+            Vector2f bottomRight = new Vector2f(position.X + width, position.Y + height);
 
             Vertex[] vertices = new Vertex[2]
+            {
+                new Vertex(bottomLeft, color),
+                new Vertex(topLeft, color)
+            };
+
+            // Four separate two-vertex draws; the order does not change the result.
+            ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
+
+            vertices = new Vertex[2]
             {
                 new Vertex(topLeft, color),
                 new Vertex(topRight, color)
             };
 
-            // Four separate two-vertex draws; the order does not change the result.
             ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
 
             vertices = new Vertex[2]
@@ -60,14 +66,6 @@ namespace PELVENOR
             {
                 new Vertex(bottomRight, color),
                 new Vertex(bottomLeft, color)
-            };
-
-            ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
-
-            vertices = new Vertex[2]
-            {
-                new Vertex(bottomLeft, color),
-                new Vertex(topLeft, color)
             };
 
             ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
@@ -76,20 +74,28 @@ namespace PELVENOR
         /// Zeichnet einen Umriss um ein Rechteck an einer bestimmten Position.
         /// Position des Rechtecks.
         /// Farbe des Umriss.
-        public static void DrawRectOutline(FloatRect intRect, Color color)
+        public static void DrawRectOutline(FloatRect rect, Color color)
         {
 
             // Uses the float bounds directly, so collision boxes are outlined without rounding.
-            Vector2f position = new Vector2f(intRect.Left, intRect.Top);
-            float width = intRect.Width;
-            float height = intRect.Height;
+            Vector2f position = new Vector2f(rect.Left, rect.Top);
+            float width = rect.Width;
+            float height = rect.Height;
 
-            Vector2f topLeft = new Vector2f(position.X, position.Y + height);
-            Vector2f topRight = new Vector2f(position.X, position.Y);
-            Vector2f bottomRight = new Vector2f(position.X + width, position.Y);
-            Vector2f bottomLeft = new Vector2f(position.X + width, position.Y + height);
+            Vector2f bottomLeft = new Vector2f(position.X, position.Y + height);
+            Vector2f topLeft = new Vector2f(position.X, position.Y);
+            Vector2f topRight = new Vector2f(position.X + width, position.Y);
+            Vector2f bottomRight = new Vector2f(position.X + width, position.Y + height);
 
             Vertex[] vertices = new Vertex[2]
+            {
+                new Vertex(bottomLeft, color),
+                new Vertex(topLeft, color)
+            };
+
+            ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
+
+            vertices = new Vertex[2]
             {
                 new Vertex(topLeft, color),
                 new Vertex(topRight, color)
@@ -109,14 +115,6 @@ namespace PELVENOR
             {
                 new Vertex(bottomRight, color),
                 new Vertex(bottomLeft, color)
-            };
-
-            ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
-
-            vertices = new Vertex[2]
-            {
-                new Vertex(bottomLeft, color),
-                new Vertex(topLeft, color)
             };
 
             ActiveWindow.Draw(vertices, 0, 2, PrimitiveType.Lines);
