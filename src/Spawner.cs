@@ -183,10 +183,10 @@ namespace PELVENOR
 
                     if (enemies[i] is GlutomonONE)
                     {
-                        GlutomonTWO downSprite = new GlutomonTWO(enemies[i].sprite.Position, player, level);
-                        downSprite.Initialize();
-                        enemies.Add(downSprite);
-                        GameObjectsList.Add(downSprite);
+                        GlutomonTWO secondStage = new GlutomonTWO(enemies[i].sprite.Position, player, level);
+                        secondStage.Initialize();
+                        enemies.Add(secondStage);
+                        GameObjectsList.Add(secondStage);
                     }
                     else if (enemies[i] is GlutomonTWO)
                     {
