@@ -41,10 +41,10 @@ namespace PELVENOR
             // run
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.RunRight] = 8;
 
-            // walking
+            // down
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DownRight] = 8;
 
-            // standup
+            // attack
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.AttackRight] = 4;
 
             // damage
@@ -56,10 +56,10 @@ namespace PELVENOR
             // run
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.RunLeft] = 8;
 
-            // walking
+            // down
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.DownLeft] = 8;
 
-            // standup
+            // attack
             frameCountPerAnimation[(int)AnimationTypeGutomonStateOne.AttackLeft] = 4;
 
             // damage
